@@ -19,6 +19,7 @@ public class Dashboard_Gauges_Script : MonoBehaviour{
 	/// hit.distance stays 0 and the gauge reads "0 m".
 	/// </summary>
 	void OnGUI () {
+        helicopter_throttle = player_gameobject.GetComponent<Helicopter_Script>().rotor_Velocity;
         //Create a raycast for determining altitude
         RaycastHit hit = new RaycastHit();
         //Fire the raycast to get the distance to the ground.  If no ground is hit, the raycast will return false for collision

@@ -82,13 +82,14 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
         HorizontalInput = mov.hor;
         VerticalInput = mov.ver;
         
-        // moveForward is reset whenever either axis is zero, so forward motion needs both axes
-        // non-zero with positive vertical input.
-        if (HorizontalInput == 0)
+        // With the stick (any control setting but the arrows, 2) moveForward is reset whenever
+        // either axis is zero, so forward motion needs both axes non-zero with positive vertical
+        // input; with the arrows the forward button sets it.
+        if (HorizontalInput == 0 && UnityEngine.PlayerPrefs.GetInt("ControlSetting") != 2)
         {
             moveForward = false; 
         }
-         if (VerticalInput == 0)
+         if (VerticalInput == 0 && UnityEngine.PlayerPrefs.GetInt("ControlSetting") != 2)
         {
            moveForward = false; 
         }

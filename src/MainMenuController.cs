@@ -283,9 +283,8 @@ RotationControlSettingFun();
 			}else{
 				  	// time for changing material
 				  	Timer = 0;
-				  	// Assigns shaderParticles when the name already matches the particle shader;
-				  	// the blink relies on which Shader assets are set in the inspector.
-				  	if (zzz.Equals("Mobile/Particles/VertexLit Blended")==true)
+				  	// Swaps to the other shader each time, so the lights blink.
+				  	if (zzz.Equals("Mobile/Particles/VertexLit Blended")==false)
 				  	{
 				  		Redlight1.GetComponent<Renderer>().material.shader=shaderParticles;
 				  		Redlight2.GetComponent<Renderer>().material.shader=shaderParticles;

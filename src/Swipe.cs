@@ -5,7 +5,7 @@ using System;
 using UnityEngine;
 
 [Serializable]
-public class swipeasd : MonoBehaviour
+public class Swipe : MonoBehaviour
 {
 	public virtual void Main()
 	{
