@@ -174,7 +174,7 @@ public static class Scenes
         Obj("PulseLight", 0, 50, 0, world).AddComponent<Light>().gameObject.AddComponent<Light_Pulse_Script>();
 
         var apc = Target("Tank_APC", 0, 2.5f, 118, world);
-        Kinematic(apc, new Vector3(6, 5, 12));
+        Kinematic(apc, new Vector3(10, 5, 12));
         apc.AddComponent<Animator>();
         apc.AddComponent<Tank_APC_Script>().explosion_Prefab = explosion;
 
@@ -258,6 +258,7 @@ public static class Scenes
             craft.tag = "Player";
             var rb = craft.AddComponent<Rigidbody>();
             rb.mass = 1000;
+            rb.angularDrag = 1;
             craft.AddComponent<SphereCollider>().radius = 5;
             craft.AddComponent<AudioSource>();
             craft.AddComponent<Movement>();

@@ -236,6 +236,8 @@ namespace UnityEngine
         /// <summary>Exceptions thrown by the components' messages, as the engine's console shows them.</summary>
         public static IReadOnlyList<Exception> Errors => Engine.errors;
         public static bool HasQuit => Engine.quit;
+        /// <summary>The scene's active objects, in the order they were made.</summary>
+        public static IReadOnlyList<GameObject> Objects => Engine.objects.Where(o => o.activeInHierarchy).ToList();
 
         public static void AddScene(int buildIndex, string name, Action build) => Engine.scenes[buildIndex] = (name, build);
 
@@ -344,8 +346,8 @@ namespace UnityEngine
             output.WriteLine("screen:");
             foreach (var d in LastScreen) output.WriteLine("  " + d);
             output.WriteLine("objects:");
-            foreach (var o in Engine.objects.Where(o => o.activeInHierarchy))
-                output.WriteLine($"  {o.name} {o.transform.position}");
+            foreach (var o in Objects)
+                output.WriteLine($"  {o.name} {o.transform.position}" + (o.GetComponent<Renderer>() is { enabled: false } ? " hidden" : ""));
         }
     }
 }

@@ -154,14 +154,15 @@ namespace UnityEngine
                     Rigidbody ra = a.Body, rb = b.Body;
                     if (a.gameObject == b.gameObject || (ra is not null && ra == rb)) continue;
                     if ((ra is null || ra.isKinematic) && (rb is null || rb.isKinematic)) continue;
+                    if (ra is null || ra.isKinematic) { (a, b) = (b, a); (ra, rb) = (rb, ra); } // a is a moving body
                     Vector3 aNow = now[a], bNow = now[b];
                     Vector3 aWas = lastCenters.TryGetValue(a, out var pa) ? pa : aNow;
                     Vector3 bWas = lastCenters.TryGetValue(b, out var pb) ? pb : bNow;
                     // a's path relative to b, with b where it is now
                     bool touches = Sweep(aWas - bWas + bNow, aNow, a, b, out Vector3 at);
-                    var key = (a, b);
+                    var key = (colliders[i], colliders[j]);
                     if (touches && touching.Add(key)) began.Add((a, b, b.ClosestPoint(at)));
-                    else if (!touches && touching.Remove(key)) ended.Add(key);
+                    else if (!touches && touching.Remove(key)) ended.Add((a, b));
                 }
             touching.RemoveWhere(k => !now.ContainsKey(k.Item1) || !now.ContainsKey(k.Item2));
             lastCenters.Clear();
