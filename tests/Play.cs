@@ -45,12 +45,13 @@ static class Play
     public static IEnumerable<GameObject> Named(string name) => HeadlessPlayer.Objects.Where(o => o.name == name);
 
     /// <summary>Runs frames for that long and gathers every object of that name seen meanwhile.</summary>
-    public static HashSet<GameObject> Watch(string name, float seconds, Action each = null)
+    /// <summary>Each frame is one command's, where one is given (such as a held key).</summary>
+    public static HashSet<GameObject> Watch(string name, float seconds, Action each = null, string command = null)
     {
         var seen = new HashSet<GameObject>(ReferenceEqualityComparer.Instance);
         for (int i = 0; i < Math.Round(seconds / 0.02); i++)
         {
-            HeadlessPlayer.Frame();
+            if (command is null) HeadlessPlayer.Frame(); else Do(command);
             seen.UnionWith(Named(name));
             each?.Invoke();
         }
