@@ -153,8 +153,8 @@ namespace UnityEngine
                     Collider a = colliders[i], b = colliders[j];
                     Rigidbody ra = a.Body, rb = b.Body;
                     if (a.gameObject == b.gameObject || (ra is not null && ra == rb)) continue;
-                    if ((ra is null || ra.isKinematic) && (rb is null || rb.isKinematic)) continue;
-                    if (ra is null || ra.isKinematic) { (a, b) = (b, a); (ra, rb) = (rb, ra); } // a is a moving body
+                    if (ra is null && rb is null) continue;
+                    if (ra is null || (ra.isKinematic && rb is not null && !rb.isKinematic)) { (a, b) = (b, a); (ra, rb) = (rb, ra); } // a moves
                     Vector3 aNow = now[a], bNow = now[b];
                     Vector3 aWas = lastCenters.TryGetValue(a, out var pa) ? pa : aNow;
                     Vector3 bWas = lastCenters.TryGetValue(b, out var pb) ? pb : bNow;

@@ -119,7 +119,7 @@ public class CombatTests
     }
 
     [Fact]
-    public void RocketsAloneDismantleAtSixHits()
+    public void RocketsDismantleAtSixHitsAndBulletsAtFourteen()
     {
         Start(1);
         var apc = Get<Tank_APC_Script>("Tank_APC");
@@ -128,6 +128,16 @@ public class CombatTests
         Assert.Equal("target", apc.tag);
         Do("key B", "wait 0.3");
         Assert.Equal("Finish", apc.tag);
+
+        foreach (int before in new[] { 11, 12 })
+        {
+            Start(1);
+            apc = Get<Tank_APC_Script>("Tank_APC");
+            apc.CollisionsCount = before;
+            Do("wait 0.5", "tap fire", "wait 0.04");
+            Assert.Equal(before + 2, apc.CollisionsCount);
+            Assert.Equal(before + 2 >= 14 ? "Finish" : "target", apc.tag);
+        }
     }
 
     [Fact]
