@@ -24,13 +24,8 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
         public Vector3 velocity, angularVelocity, centerOfMass;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) => velocity += mode switch
-        {
-            ForceMode.VelocityChange => force,
-            ForceMode.Impulse => force / mass,
-            ForceMode.Acceleration => force * Time.deltaTime,
-            _ => force * Time.deltaTime / mass,
-        };
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
+            velocity += mode == ForceMode.VelocityChange ? force : force * Time.deltaTime / mass;
         public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
         public void AddRelativeForce(float x, float y, float z) => AddRelativeForce(new Vector3(x, y, z));
         public void AddRelativeTorque(Vector3 torque)
