@@ -40,6 +40,7 @@ static class Play
     public static void Do(params string[] commands)
     {
         foreach (var c in commands) Assert.True(HeadlessPlayer.Execute(c, Output), c);
+        Assert.Empty(HeadlessPlayer.Errors);
     }
 
     public static string Saved => File.Exists(prefsFile) ? File.ReadAllText(prefsFile) : "";
