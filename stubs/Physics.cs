@@ -24,12 +24,16 @@ namespace UnityEngine
         public RigidbodyConstraints constraints;
         public Vector3 velocity, angularVelocity, centerOfMass;
 
-        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force) =>
-            velocity += mode == ForceMode.VelocityChange ? force : force * Time.deltaTime / mass;
+        // Forces and torques on a kinematic body do nothing.
+        public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
+        {
+            if (!isKinematic) velocity += mode == ForceMode.VelocityChange ? force : force * Time.deltaTime / mass;
+        }
         public void AddRelativeForce(Vector3 force) => AddForce(transform.rotation * force);
         public void AddRelativeForce(float x, float y, float z) => AddRelativeForce(new Vector3(x, y, z));
         public void AddRelativeTorque(Vector3 torque)
         {
+            if (isKinematic) return;
             float inertia = GetComponent<SphereCollider>() is SphereCollider s ? mass * s.radius * s.radius * 0.4f : mass;
             angularVelocity += transform.rotation * torque * Time.deltaTime / inertia;
         }

@@ -120,7 +120,7 @@ namespace UnityEngine
         public static string loadedLevelName { get; internal set; } = "";
         public static void LoadLevel(int index) => Engine.pendingLoad = index;
         public static void LoadLevel(string name) => Engine.pendingLoad = Engine.SceneIndex(name);
-        public static void Quit() => Engine.quit = true;
+        public static void Quit() { Engine.quit = true; PlayerPrefs.Save(); }
         public static void OpenURL(string url) => Console.WriteLine("open URL " + url);
     }
 

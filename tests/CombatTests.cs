@@ -46,8 +46,10 @@ public class CombatTests
     public void MissilesLeaveRightThenLeftAndDismantleTheSelectedTarget()
     {
         Start(1);
-        Do("wait 0.2", "key F");
+        Do("wait 0.2", "tap FireMissile");
         var first = Named("HomingMissilePrefab(Clone)").Single();
+        Assert.Empty(Named("GuideMissilePrefab(Clone)"));
+        Assert.Empty(Named("MissilePrefab(Clone)"));
         Assert.True(first.transform.position.x > 0);
         Do("wait 0.1");
         var selected = Helicopter_Weapon_Script.target.gameObject;
@@ -58,7 +60,7 @@ public class CombatTests
         Do("wait 0.1");
         var second = Helicopter_Weapon_Script.target.gameObject;
         Assert.NotSame(selected, second);
-        Do("wait 6", "key F");
+        Do("wait 6", "tap FireMissile");
         Assert.Empty(Named("HomingMissilePrefab(Clone)"));
         Assert.True(second.tag == "Finish" || second == null);
     }
@@ -88,6 +90,7 @@ public class CombatTests
         DropBombOn("ConvoyTank", 2.9f);
         Do("wait 0.1");
         var convoy = Find("ConvoyTank");
+        Assert.InRange(convoy.transform.position.y, 2, 3);
         Assert.Equal("Finish", convoy.tag);
         Assert.Equal(0.165f, convoy.GetComponent<ConvoyTank>().BaseRenderer.material.GetColor("_Color").r, 3);
 

@@ -132,6 +132,18 @@ public class MenuTests
     }
 
     [Fact]
+    public void ReachedMissionIsWrittenOnQuitAndAtTheEndOfInput()
+    {
+        Start(2, "FirstStart false");
+        Do("tap nextlevel", "tap menu", "key Escape", "tap yes");
+        Assert.Contains("Level\t3", Saved);
+
+        HeadlessPlayer.Run(new System.IO.StringReader("tap play\nclick 200 250\ntap nextlevel\ntap nextlevel\ntap nextlevel"), Output);
+        Assert.Equal("Level4", Application.loadedLevelName);
+        Assert.Contains("Level\t4", Saved);
+    }
+
+    [Fact]
     public void CameraCirclesTheGunshipAndTheRedLightsBlink()
     {
         Start();

@@ -112,6 +112,16 @@ public class MissionFlowTests
     }
 
     [Fact]
+    public void NextMissionNeverLowersTheSavedLevel()
+    {
+        Start(1, "FirstStart false", "Level 4");
+        Do("tap nextlevel");
+        Assert.Equal("Level2", Application.loadedLevelName);
+        Do("tap menu", "tap play");
+        Assert.Equal(4, HeadlessPlayer.LastScreen.Count(d => d.Kind == "button"));
+    }
+
+    [Fact]
     public void PauseStopsTheMissionAndResumeBringsItBack()
     {
         Start(1);
