@@ -1,6 +1,7 @@
 using System;
 using UnityEngine;
 
-// Starts the game at its main menu in the headless player, which reads typed commands.
+// Starts the game at its main menu (or at the scene named as the argument) in the headless player,
+// which reads typed commands.
 Scenes.Register();
-HeadlessPlayer.Run(Console.In, Console.Out);
+HeadlessPlayer.Run(Console.In, Console.Out, args.Length > 0 ? args[0] : null);

@@ -281,10 +281,11 @@ namespace UnityEngine
 
         static int Frames(float seconds) => Math.Max(1, (int)Math.Round(seconds / Engine.Step));
 
-        /// <summary>Reads commands, one a line, until the input ends or the game quits.</summary>
-        public static void Run(TextReader input, TextWriter output)
+        /// <summary>Reads commands, one a line, until the input ends or the game quits; starts at scene 0
+        /// or at the scene of that name.</summary>
+        public static void Run(TextReader input, TextWriter output, string scene = null)
         {
-            Start(0);
+            Start(scene is null ? 0 : Engine.SceneIndex(scene));
             string line;
             while (!Engine.quit && (line = input.ReadLine()) is not null)
                 if (!Execute(line, output)) output.WriteLine("unknown command: " + line);

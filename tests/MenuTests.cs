@@ -37,9 +37,11 @@ public class MenuTests
         Do("click 1190 300");
         Assert.True(Shows("F-16") && Shows("Locked") && Shows("StoreMenu/DropBombs_icon1"));
         Assert.False(Shows("StoreMenu/BigGun_Icons1"));
+        Assert.NotNull(Find("F16"));
         Do("click 1190 300");
         Assert.True(Shows("Apache"));
         Assert.False(Shows("Locked"));
+        Assert.Null(Find("F16"));
 
         Do("click 80 300");
         Assert.True(Shows("Mi-24"));

@@ -29,14 +29,6 @@ static class Play
         HeadlessPlayer.Start(scene);
     }
 
-    /// <summary>Starts a scene that the test builds, as a scene file would hold it.</summary>
-    public static void Scene(Action build)
-    {
-        Start(0);
-        HeadlessPlayer.AddScene(100, "Bench", build);
-        HeadlessPlayer.Start(100);
-    }
-
     public static void Do(params string[] commands)
     {
         foreach (var c in commands) Assert.True(HeadlessPlayer.Execute(c, Output), c);
