@@ -24,7 +24,6 @@ namespace UnityEngine
         public static bool operator !=(Object a, Object b) => !(a == b);
         public static implicit operator bool(Object o) => !IsNull(o);
 
-        public static Object Instantiate(Object original) => Engine.Clone(original, null, null);
         public static Object Instantiate(Object original, Vector3 position, Quaternion rotation) => Engine.Clone(original, position, rotation);
         public static void Destroy(Object obj) { if (obj is not null) Engine.destroyQueue.Add(obj); }
     }
@@ -45,8 +44,7 @@ namespace UnityEngine
             Engine.objects.Add(this);
         }
 
-        public bool activeSelf => active;
-        public bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
+        internal bool activeInHierarchy => active && !destroyed && (transform.parent is null || transform.parent.gameObject.activeInHierarchy);
         public void SetActive(bool value)
         {
             if (active == value) return;
@@ -89,11 +87,10 @@ namespace UnityEngine
     {
         public GameObject gameObject { get; internal set; }
         public Transform transform => gameObject.transform;
-        public string tag { get => gameObject.tag; set => gameObject.tag = value; }
+        public string tag => gameObject.tag;
         public T GetComponent<T>() => gameObject.GetComponent<T>();
         public Component GetComponent(Type type) => gameObject.GetComponent(type);
         public Component GetComponent(string type) => gameObject.GetComponent(type);
-        public Component GetComponentInChildren(Type type) => gameObject.GetComponentInChildren(type);
 
         // A copy for Instantiate: field values as they are, runtime state fresh.
         internal virtual Component Copy()
@@ -147,7 +144,7 @@ namespace UnityEngine
             }
         }
         public Vector3 localPosition { get => localPos; set => localPos = value; }
-        public Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
+        internal Quaternion localRotation { get => localRot; set => localRot = value.normalized; }
         public Vector3 position
         {
             get => parent is null ? localPos : parent.position + parent.rotation * localPos;
@@ -158,10 +155,9 @@ namespace UnityEngine
             get => parent is null ? localRot : parent.rotation * localRot;
             set => localRot = parent is null ? value.normalized : Quaternion.Inverse(parent.rotation) * value.normalized;
         }
-        public Vector3 eulerAngles { get => rotation.eulerAngles; set => rotation = Quaternion.Euler(value); }
+        public Vector3 eulerAngles => rotation.eulerAngles;
         public Vector3 forward => rotation * Vector3.forward;
         public Vector3 up => rotation * Vector3.up;
-        public Vector3 right => rotation * Vector3.right;
         public Vector3 TransformDirection(Vector3 direction) => rotation * direction;
         public void Rotate(Vector3 eulers) => localRotation = localRot * Quaternion.Euler(eulers);
         public void Rotate(float x, float y, float z) => Rotate(new Vector3(x, y, z));

@@ -274,7 +274,7 @@ namespace UnityEngine
             GUI.click = null;
         }
 
-        public static void Wait(float seconds)
+        static void Wait(float seconds)
         {
             for (int i = Frames(seconds); i > 0 && !Engine.quit; i--) Frame();
         }
@@ -328,10 +328,9 @@ namespace UnityEngine
                     return true;
                 case "drag" when w.Length == 3:
                     var delta = new Vector2(Number(w[1]), Number(w[2]));
-                    var at = new Vector2(Screen.width * 0.5f, Screen.height * 0.5f);
-                    Input.touchList = new[] { new Touch { fingerId = 0, phase = TouchPhase.Moved, deltaPosition = delta, position = at + delta } };
+                    Input.touchList = new[] { new Touch { fingerId = 0, phase = TouchPhase.Moved, deltaPosition = delta } };
                     Frame();
-                    Input.touchList = new[] { new Touch { fingerId = 0, phase = TouchPhase.Ended, position = at + delta } };
+                    Input.touchList = new[] { new Touch { fingerId = 0, phase = TouchPhase.Ended } };
                     Frame();
                     Input.touchList = new Touch[0];
                     break;

@@ -54,7 +54,7 @@ public static class LeanTween
     internal static void Update(float dt) => moves.RemoveAll(d => !d.Advance(dt));
 }
 
-public class LeanTweenRunner : MonoBehaviour
+class LeanTweenRunner : MonoBehaviour
 {
     void Update() => LeanTween.Update(Time.deltaTime);
 }

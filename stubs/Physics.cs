@@ -7,7 +7,7 @@ using System.Linq;
 
 namespace UnityEngine
 {
-    public enum ForceMode { Force, Acceleration, Impulse, VelocityChange }
+    public enum ForceMode { Force, VelocityChange }
 
     [Flags]
     public enum RigidbodyConstraints
@@ -22,7 +22,8 @@ namespace UnityEngine
         public float mass = 1, drag = 0, angularDrag = 0.05f;
         public bool useGravity = true, isKinematic;
         public RigidbodyConstraints constraints;
-        public Vector3 velocity, angularVelocity, centerOfMass;
+        public Vector3 velocity, centerOfMass;
+        internal Vector3 angularVelocity;
 
         // Forces and torques on a kinematic body do nothing.
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
@@ -67,8 +68,7 @@ namespace UnityEngine
 
     public abstract class Collider : Component
     {
-        public Vector3 center;
-        internal Vector3 WorldCenter => transform.position + transform.rotation * center;
+        internal Vector3 WorldCenter => transform.position;
         internal abstract Vector3 HalfSize { get; }
         internal float Radius => this is SphereCollider s ? s.radius : -1;
 

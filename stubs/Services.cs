@@ -29,20 +29,16 @@ namespace UnityEngine
 
     public enum KeyCode
     {
-        None, Backspace, Tab, Return, Escape, Space,
-        Alpha0, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-        A, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
-        UpArrow, DownArrow, RightArrow, LeftArrow, LeftShift, RightShift, LeftControl, RightControl
+        B, Escape, F, V
     }
 
-    public enum TouchPhase { Began, Moved, Stationary, Ended, Canceled }
+    public enum TouchPhase { Moved = 1, Ended = 3 }
 
     public struct Touch
     {
         public int fingerId;
         public TouchPhase phase;
         public Vector2 deltaPosition;
-        public Vector2 position;
     }
 
     public static class Input
@@ -126,7 +122,7 @@ namespace UnityEngine
 
     public sealed class Camera : Behaviour
     {
-        public float fieldOfView = 60;
+        internal float fieldOfView = 60;
 
         // Pixels from the view axis to the edge of the view, per unit of depth.
         float Focal => Screen.height * 0.5f / Mathf.Tan(fieldOfView * 0.5f * Mathf.Deg2Rad);
@@ -226,6 +222,6 @@ namespace UnityEngine
         public Rect pixelInset;
     }
 
-    public enum DepthTextureMode { None, Depth, DepthNormals }
-    public enum RenderingPath { UsePlayerSettings, VertexLit, Forward, DeferredLighting }
+    public enum DepthTextureMode { None }
+    public enum RenderingPath { UsePlayerSettings }
 }

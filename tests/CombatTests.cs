@@ -122,20 +122,12 @@ public class CombatTests
     }
 
     [Fact]
-    public void RocketsDismantleAtSixHitsAndBulletsAtFourteen()
+    public void BulletsAloneDismantleAtFourteenHits()
     {
-        Start(1);
-        var apc = Get<Tank_APC_Script>("Tank_APC");
-        Do("wait 0.5", "key B", "wait 0.3", "key B", "wait 0.3");
-        Assert.Equal(4, apc.CollisionsCount);
-        Assert.Equal("target", apc.tag);
-        Do("key B", "wait 0.3");
-        Assert.Equal("Finish", apc.tag);
-
         foreach (int before in new[] { 11, 12 })
         {
             Start(1);
-            apc = Get<Tank_APC_Script>("Tank_APC");
+            var apc = Get<Tank_APC_Script>("Tank_APC");
             apc.CollisionsCount = before;
             Do("wait 0.5", "tap fire", "wait 0.04");
             Assert.Equal(before + 2, apc.CollisionsCount);

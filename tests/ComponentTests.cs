@@ -63,9 +63,9 @@ public class ComponentTests
     public void MenuCraftRotorsTurnEveryFrame()
     {
         Start();
-        Assert.Equal(30, Quaternion.Angle(Quaternion.identity, Find("MainRotor").transform.localRotation), 2);
+        Assert.Equal(30, Quaternion.Angle(Quaternion.identity, Find("MainRotor").transform.rotation), 2);
         Do("wait 0.02");
-        Assert.Equal(60, Quaternion.Angle(Quaternion.identity, Find("TailRotor").transform.localRotation), 2);
+        Assert.Equal(60, Quaternion.Angle(Quaternion.identity, Find("TailRotor").transform.rotation), 2);
     }
 
     [Fact]

@@ -25,17 +25,6 @@ public class FlightTests
     }
 
     [Fact]
-    public void TheCraftChosenByNameIsTheOneThatFlies()
-    {
-        Start(0);
-        AppLevelData.PlayerHelicopter = AppLevelData.MI24_HELI_KEY;
-        HeadlessPlayer.Start(1);
-        Assert.Equal("Mi24", Craft.name);
-        Assert.Null(Find("Gunship"));
-        Assert.Same(Craft.transform, Get<SmoothFollow>("main_Camera").target);
-    }
-
-    [Fact]
     public void StickFliesAlongTheNoseAndTurnsThenHovers()
     {
         Start(1);

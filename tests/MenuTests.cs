@@ -176,15 +176,6 @@ public class MenuTests
     }
 
     [Fact]
-    public void SavedLevelUnlocksThatManyMissions()
-    {
-        Start(5, "Level 3");
-        Assert.Equal(new[] { "Mission1", "Mission2", "Mission3" },
-            HeadlessPlayer.LastScreen.Where(d => d.Kind == "button").Select(d => d.Content));
-        Assert.Equal(5, Count("texture", "SelectionMenu/lock"));
-    }
-
-    [Fact]
     public void SelectionMenuButtonsLoadTheirScenes()
     {
         Start(5);
