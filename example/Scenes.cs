@@ -331,7 +331,7 @@ public static class Scenes
         }
     }
 
-    // The tutorial: a helicopter flown by keys and two sliders climbs from 10 units over the ground;
+    // The tutorial: a helicopter flown by the stick and two sliders climbs from 10 units over the ground;
     // ahead of it a fence, and beyond that a vehicle that two missiles head for.
     static void Tutorial()
     {
