@@ -225,7 +225,7 @@ public static class Scenes
         towerScript.explosion_Prefab = explosion;
         towerScript.ExplosionPrefaba = explosion;
 
-        Soldier("Marine_Troop_rifle", new Vector3(15, 1, 125), new Vector3(15, 1, 125), world, explosion, enemyRocket, rifleBullet);
+        Soldier("Marine_Troop_rifle", new Vector3(17, 1, 123), new Vector3(15, 1, 125), world, explosion, enemyRocket, rifleBullet);
         Soldier("Marine_Troop_RocketGun", new Vector3(-21, 1, 131), new Vector3(-15, 1, 125), world, explosion, enemyRocket, rifleBullet);
 
         // the mission's own objects
@@ -318,9 +318,6 @@ public static class Scenes
             gui.forback = forwardButton;
             gui.forback1 = backwardButton;
             gui.allobject = world;
-            gui.varGameObject = cam;
-            gui.varGameObjectradar = craft;
-            gui.varGameObjectradarw = craft;
             gui.description = description;
 
             if (key == AppLevelData.PlayerHelicopter)

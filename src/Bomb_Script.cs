@@ -16,8 +16,8 @@ public class Bomb_Script : MonoBehaviour{
 
     /*causes the bomb to explode upon collision*/
     void OnCollisionEnter(Collision collision){
-        // The exploded flag limits this to one explosion prefab, but the blast force below runs
-        // once for every contact point.
+        // The exploded flag limits this to one explosion prefab, and the break below to one blast
+        // however many contact points the collision reports.
         foreach (ContactPoint hit in collision.contacts)
         {
             /*if we have not exploded, explode and dont explode again*/
@@ -51,6 +51,7 @@ public class Bomb_Script : MonoBehaviour{
                     hit1.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0F);
                 }
             }
+            break;
 
         }
     }

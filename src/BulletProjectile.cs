@@ -80,6 +80,8 @@ public class BulletProjectile : MonoBehaviour{
                     hit1.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0F);
                 }
             }
+            // One blast a collision, however many contact points it reports.
+            break;
         }
     }
 

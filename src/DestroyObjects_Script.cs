@@ -58,12 +58,10 @@ public class DestroyObjects_Script : MonoBehaviour {
                 Destroy(this);
                 
             }
-            if (collision.gameObject.name.Equals("Bullet(Clone)")) {
+       }else if (collision.gameObject.name.Equals("Bullet(Clone)")) {
                 enemyhealth.currenthealth = enemyhealth.currenthealth - 10;
                 Instantiate(explosion_Prefab, collision.collider.transform.position, this.transform.rotation);
             }
-
-       }
         // This check runs after every collision of any kind, so an object whose health is already
         // at or below zero is removed on its next contact.
         if(enemyhealth.currenthealth <=0)

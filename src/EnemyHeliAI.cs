@@ -89,6 +89,7 @@ public class EnemyHeliAI : MonoBehaviour {
     }
 
     public virtual void Dismantle() {
+        if(Hit) return;
         Hit = true;
         ExplosionPrefab.SetActive(true);
         this.gameObject.tag = "Finish";

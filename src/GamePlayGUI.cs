@@ -90,9 +90,9 @@ public class GamePlayGUI : MonoBehaviour
 
 	public GameObject allobject;
 
-	public GameObject varGameObject = GameObject.FindWithTag("MainCamera");
-	public GameObject varGameObjectradar = GameObject.FindWithTag("Player");
-	public GameObject varGameObjectradarw = GameObject.FindWithTag("Player");
+	public GameObject varGameObject;
+	public GameObject varGameObjectradar;
+	public GameObject varGameObjectradarw;
 	
 	public int counter = 10;
 	public GameObject gunhot;
@@ -120,6 +120,11 @@ public class GamePlayGUI : MonoBehaviour
 		bull = true;
 		failed = true;
 		complete = true;
+		
+		// Scene lookups are refused in a behaviour's constructor, so they are made here.
+		varGameObject = GameObject.FindWithTag("MainCamera");
+		varGameObjectradar = GameObject.FindWithTag("Player");
+		varGameObjectradarw = GameObject.FindWithTag("Player");
 		
 		w = Screen.width;
 		h = Screen.height;

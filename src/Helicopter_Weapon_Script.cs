@@ -130,7 +130,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 		weapon_Fire_Timer += Time.deltaTime;
 
 		//Fire Missile==============
-		if (Input.GetKey(KeyCode.F)) {
+		if (Input.GetKeyDown(KeyCode.F)) {
 			FireMissile();			
 		}
 
@@ -186,7 +186,7 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 
 		// Pos is in GUI coordinates with y measured from the top, so the target screen y values
 		// below are flipped with h - y before comparing.
-		Vector2 Pos = new Vector2((w*0.5f)-w*0.05f*0.5f,(h*0.2f)-(h*0.05f*0.5f));//Center
+		Vector2 Pos = new Vector2(w*0.5f,(h*0.5f)-(h*0.2f));//Center
 		int selectedIndex=0;
 		// One bubble pass that swaps the target nearer to the screen point Pos toward the end, so
 		// after the loop the last slot holds the closest one. With fewer than two targets the loop
@@ -194,10 +194,11 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 		for(int i=0;i<TargetObjects.length-1;i++){
 			GameObject target1= TargetObjects[i] as GameObject;
 			GameObject target2= TargetObjects[i+1] as GameObject;
-			// The list is pruned, but target1 and target2 were read before that and are still used
-			// on the next lines.
+			// The list is pruned and this pass ends, so target1 and target2 are not used; the next
+			// pass picks from the live targets.
 			if (target1 == null ||target2==null) {
 				UpdateTargetObjects ();
+				yield break;
 			}
 				Vector3 tmpPos1=mCamera.WorldToScreenPoint(target1.transform.position);
 				Vector2 Pos1 = new Vector2 (tmpPos1.x, (h - tmpPos1.y));
@@ -222,6 +223,9 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 				}
 		}
 		//Crosshair target point on selected target
+		// A lone target left destroyed leaves the list here, as the loop above did not run.
+		if(TargetObjects.length>0 && (TargetObjects[selectedIndex] as GameObject)==null)
+			UpdateTargetObjects ();
 		if(TargetObjects.length>0){
 			target = (TargetObjects[selectedIndex] as GameObject).transform;
 			MissileCrossHairPos =mCamera.WorldToScreenPoint(target.position);

@@ -113,9 +113,8 @@ public GameObject Soundon;
 public GameObject Soundoff;
 
 public void Start () {
-	// The control scheme is reset to tilt (1) on every start, so a choice made with
-	// ArrowControlFun lasts only until the menu scene loads again.
-	PlayerPrefs.SetInt("ControlSetting",1);
+	// The control scheme starts as tilt (1) and keeps a choice made with ArrowControlFun.
+	PlayerPrefs.SetInt("ControlSetting",PlayerPrefs.GetInt("ControlSetting",1));
 	
 	showMainMenu=true;
 	showExit=false;
@@ -519,7 +518,7 @@ public void ChangeHelicopter(bool next) {
 		}
 	}else{
 		// changing backward
-		if (((AppLevelData.PlayerHelicopter==AppLevelData.MI24_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.MI24_HELI_KEY && PlayerPrefs.GetInt(AppLevelData.F16_LOCKED_KEY,1)==0)))
+		if (((AppLevelData.PlayerHelicopter==AppLevelData.GUNSHIP_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.GUNSHIP_HELI_KEY && PlayerPrefs.GetInt(AppLevelData.F16_LOCKED_KEY,1)==0)))
 		{
 			// setting F16 fighter
 			AppLevelData.PlayerHelicopter=AppLevelData.F16_HELI_KEY;
@@ -531,12 +530,12 @@ public void ChangeHelicopter(bool next) {
 			TitleStr="F-16";
 			DescStr="F-16 Fighting Falcon is a single-engine \nmultirole fighter aircraft originally \ndeveloped by General Dynamics for \nthe United States Air Force.";
 			DetailsStr="2400 km/h \n4220 km \n8570 kg\n15 m \n9.96 m \nF110-GE-100  \nJanuary 20, 1974";
-		}else if (((AppLevelData.PlayerHelicopter==AppLevelData.MI24_HELI_KEY && showMainMenu==true)))
+		}else if (((AppLevelData.PlayerHelicopter==AppLevelData.GUNSHIP_HELI_KEY && showMainMenu==true)))
 		{
 			// setting F16 fighter
 			AppLevelData.PlayerHelicopter=AppLevelData.F16_HELI_KEY;
 			ChangeHelicopter(next);
-		}else 	if (((AppLevelData.PlayerHelicopter==AppLevelData.F16_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.F16_HELI_KEY)))
+		}else 	if (((AppLevelData.PlayerHelicopter==AppLevelData.MI24_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.MI24_HELI_KEY)))
 		{
 			// setting Gunship helicopter
 			AppLevelData.PlayerHelicopter=AppLevelData.GUNSHIP_HELI_KEY;
@@ -547,7 +546,7 @@ public void ChangeHelicopter(bool next) {
 			TitleStr="Apache";
 			DescStr="Apache is a four-blade, twin-engine \nattack helicopter with a tailwheel-type \nlanding gear arrangement, and a \ntandem cockpit for a two-man crew.";
 			DetailsStr="293 km/h \n2220 km \n4,218 kg \n18 \n15 m \nTurboshaft \n1983";
-		}else if (((AppLevelData.PlayerHelicopter==AppLevelData.GUNSHIP_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.GUNSHIP_HELI_KEY&& PlayerPrefs.GetInt(AppLevelData.MI24_LOCKED_KEY,1)==0)))
+		}else if (((AppLevelData.PlayerHelicopter==AppLevelData.F16_HELI_KEY && showMainMenu==false) || (AppLevelData.PlayerHelicopter==AppLevelData.F16_HELI_KEY&& PlayerPrefs.GetInt(AppLevelData.MI24_LOCKED_KEY,1)==0)))
 		{
 			// setting Mi-24 helicopter
 			AppLevelData.PlayerHelicopter=AppLevelData.MI24_HELI_KEY;

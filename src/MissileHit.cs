@@ -12,11 +12,11 @@ public class MissileHit : MonoBehaviour
 	}
 
 
-	// Update is called once per frame
+	// FixedUpdate is called once per physics step
 
-	public virtual void  Update ()
+	public virtual void  FixedUpdate ()
 	{
-		// A constant forward push in local space, applied each frame.
+		// A constant forward push in local space, applied each physics step.
 		gameObject.GetComponent<Rigidbody>().AddRelativeForce(0,-0.1f,1000);
 		
 	}

@@ -94,6 +94,8 @@ public class RocketProjectile : MonoBehaviour
 					hits.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0F);
 				}
 			}
+			// One blast a collision, however many contact points it reports.
+			break;
 		}
 		
 	}

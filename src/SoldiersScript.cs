@@ -37,9 +37,9 @@ public class SoldiersScript : MonoBehaviour
 		
 		DelayTimer = 0;
 		enemyState = EnemyStates.IDLE;
-		// This is a post-increment, so the first soldier gets 0, the next 1, and so on. For
-		// example, EnemyNo 3 gives Range 6 and Delay 0.75 s.
-		EnemyNo = AppLevelData.EnemyCount++;
+		// This is a pre-increment, so the first soldier gets 1, the next 2, and so on, and no
+		// soldier has a Range of 0. For example, EnemyNo 3 gives Range 6 and Delay 0.75 s.
+		EnemyNo = ++AppLevelData.EnemyCount;
 		Range = EnemyNo*2;
 		Delay = EnemyNo*0.25f;
 		PlayerHelicopter = GameObject.FindGameObjectWithTag("Player").transform;

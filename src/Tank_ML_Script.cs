@@ -62,9 +62,9 @@ public class Tank_ML_Script : MonoBehaviour
 		// This rotation points from the player toward the tank, that is, away from the player.
 		// FireMissile turns it 180 degrees to aim back at the player.
 		targetRotation = Quaternion.LookRotation(mTransform.position - PlayerHelicopter.position);
-		float finalRotation = targetRotation.y;
+		float finalRotation = targetRotation.eulerAngles.y;
 		Quaternion temp = mTransform.rotation;
-		temp.y = finalRotation;
+		temp.eulerAngles = new Vector3(temp.eulerAngles.x, finalRotation, temp.eulerAngles.z);
 		mTransform.rotation = temp;
 
 	}

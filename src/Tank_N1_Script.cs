@@ -62,9 +62,9 @@ public class Tank_N1_Script : MonoBehaviour
 			}
 		}
 		targetRotation = Quaternion.LookRotation(mTransform.position - PlayerHelicopter.position);
-		float finalRotation = targetRotation.y;
+		float finalRotation = targetRotation.eulerAngles.y;
 		Quaternion temp = mTransform.rotation;
-		temp.y = finalRotation;
+		temp.eulerAngles = new Vector3(temp.eulerAngles.x, finalRotation, temp.eulerAngles.z);
 		mTransform.rotation = temp;
 
 	}

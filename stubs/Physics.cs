@@ -139,6 +139,7 @@ namespace UnityEngine
 
         internal static void Step(float dt)
         {
+            foreach (var c in Colliders()) lastCenters.TryAdd(c, c.WorldCenter); // a new body moves from where it was made
             foreach (var rb in Engine.objects.Where(o => o.activeInHierarchy).SelectMany(o => o.components.OfType<Rigidbody>()).ToList())
                 if (!rb.destroyed && !rb.isKinematic) rb.Step(dt);
 

@@ -46,7 +46,7 @@ public class CombatTests
     public void MissilesLeaveRightThenLeftAndDismantleTheSelectedTarget()
     {
         Start(1);
-        Do("wait 0.2", "tap FireMissile");
+        Do("wait 0.2", "key F 0.2");
         var first = Named("HomingMissilePrefab(Clone)").Single();
         Assert.Empty(Named("GuideMissilePrefab(Clone)"));
         Assert.Empty(Named("MissilePrefab(Clone)"));
@@ -55,7 +55,7 @@ public class CombatTests
         var selected = Helicopter_Weapon_Script.target.gameObject;
         Do("wait 5");
         Assert.Equal("Finish", selected.tag);
-        Do("key F");
+        Do("tap FireMissile");
         Assert.True(Named("HomingMissilePrefab(Clone)").Single().transform.position.x < 0);
         Do("wait 0.1");
         var second = Helicopter_Weapon_Script.target.gameObject;
@@ -141,7 +141,7 @@ public class CombatTests
         Start(1);
         Do("wait 0.1");
         var camera = Find("main_Camera").GetComponent<Camera>();
-        var crosshair = new Vector2(640 - 32, 144 - 18);
+        var crosshair = new Vector2(640, 360 - 144);
         float Distance(GameObject t)
         {
             Vector3 s = camera.WorldToScreenPoint(t.transform.position);
@@ -149,7 +149,7 @@ public class CombatTests
         }
         var nearest = GameObject.FindGameObjectsWithTag("target").OrderBy(Distance).First();
         Assert.Same(nearest.transform, Helicopter_Weapon_Script.target);
-        nearest.GetComponent<EnemyHeliAI>().Dismantle();
+        nearest.GetComponent<Tank_APC_Script>().Dismantle();
         Do("wait 0.1");
         Assert.Equal(5, Weapons.TargetObjects.length);
         Assert.NotSame(nearest.transform, Helicopter_Weapon_Script.target);
@@ -204,13 +204,28 @@ public class CombatTests
     }
 
     [Fact]
+    public void TanksKeepTheirBacksToTheCraftAsItFliesPast()
+    {
+        Start();
+        Do("tap ArrowControlFun", "tap play", "click 200 250", "axis Horizontal 0.1", "tap forward", "wait 2.5", "axis Horizontal 0", "wait 18");
+        foreach (string name in new[] { "Tank_ML", "Tank_N1" })
+        {
+            Transform tank = Find(name).transform;
+            Vector3 away = tank.position - Craft.transform.position, forward = tank.forward;
+            Assert.True(away.z < -100);
+            away.y = forward.y = 0;
+            Assert.InRange(Vector3.Angle(forward, away), 0, 1);
+        }
+    }
+
+    [Fact]
     public void SoldiersRunToTheirSpotsFaceTheCraftAndFire()
     {
         Start(1);
         var gunner = Get<SoldiersScript>("Marine_Troop_RocketGun");
         Do("wait 0.1");
         Assert.Equal(EnemyStates.IDLE, gunner.enemyState);
-        Do("wait 0.3");
+        Do("wait 0.5");
         Assert.Equal(EnemyStates.RUN, gunner.enemyState);
         var rockets = Watch("RocketPrefab(Clone)", 11);
         var bullets = Watch("Rifle_Bullet(Clone)", 5);

@@ -44,9 +44,9 @@ public class MenuTests
         Assert.Null(Find("F16"));
 
         Do("click 80 300");
-        Assert.True(Shows("Mi-24"));
-        Do("click 80 300");
         Assert.True(Shows("F-16"));
+        Do("click 80 300");
+        Assert.True(Shows("Mi-24"));
         Do("click 80 300");
         Assert.True(Shows("Apache"));
 

@@ -14,14 +14,26 @@ public class MissionFlowTests
         Do("wait 0.04");
     }
 
-    static void DismantleAllTargets()
+    static void DismantleVehicles()
     {
         Get<Tank_APC_Script>("Tank_APC").Dismantle();
         Get<Tank_ML_Script>("Tank_ML").Dismantle();
         Get<Tank_N1_Script>("Tank_N1").Dismantle();
         Get<ConvoyTank>("ConvoyTank").Dismantle();
         Get<EnemyHeliAI>("EnemyHeli").Dismantle();
+    }
+
+    static void DismantleAllTargets()
+    {
+        DismantleVehicles();
         Get<DestroyObjects_Script>("Water_Tower").SetTag();
+    }
+
+    // One of the craft's bullets fired from inside the water tower.
+    static void ShootTheWaterTower()
+    {
+        UnityEngine.Object.Instantiate(Weapons.BulletPrefab, Find("Water_Tower").transform.position, Quaternion.identity);
+        Do("wait 0.04");
     }
 
     [Fact]
@@ -100,6 +112,29 @@ public class MissionFlowTests
     }
 
     [Fact]
+    public void BulletsWearTheWaterTowerDownAndItsFallCountsEvenAsTheLastTarget()
+    {
+        Start(1);
+        Get<Enemy>("Water_Tower").currenthealth = 10;
+        ShootTheWaterTower();
+        Assert.Null(Find("Water_Tower"));
+        Do("wait 0.1");
+        Assert.True(Shows("Targets (1-6)"));
+
+        Start(1);
+        Do("wait 0.1");
+        DismantleVehicles();
+        var tower = Get<Enemy>("Water_Tower");
+        ShootTheWaterTower();
+        Assert.Equal(90, tower.currenthealth);
+        Assert.Single(Named("Explosion(Clone)"));
+        tower.currenthealth = 10;
+        ShootTheWaterTower();
+        Do("wait 0.1");
+        Assert.NotNull(Find("AccomplishedDialog"));
+    }
+
+    [Fact]
     public void CompletingAnEarlierMissionKeepsTheLevelAndTheLock()
     {
         Start(1, "FirstStart false", "Level 3", "Mi24Locked 1");
@@ -145,6 +180,14 @@ public class MissionFlowTests
         Assert.True(Weapons.enabled && camera.GetComponent<Radar>().enabled && Craft.GetComponent<TestCross>().enabled);
         Assert.False(Craft.GetComponent<AudioSource>().mute);
         Assert.Equal(0, Ads);
+
+        AppLevelData.PlayerHelicopter = AppLevelData.MI24_HELI_KEY;
+        HeadlessPlayer.Start(1);
+        Do("tap pause");
+        Assert.Equal("Mi24", Craft.name);
+        Assert.False(Craft.GetComponent<TestCross>().enabled);
+        Do("tap resume");
+        Assert.True(Craft.GetComponent<TestCross>().enabled);
     }
 
     [Fact]
