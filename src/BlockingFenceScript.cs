@@ -4,10 +4,6 @@ using System;
 [System.Serializable]
 public class BlockingFenceScript : MonoBehaviour{
 
-    public BlockingFenceScript()
-    {
-    }
-
     // Use this for initialization
 	public void Start () {
 		// The fence stays hidden until something touches it.

@@ -4,10 +4,6 @@ using System;
 [System.Serializable]
 public class Bomb_Script : MonoBehaviour{
 
-    public Bomb_Script()
-    {
-    }
-
     /*The explosion prefab instantiated upon a bomb collision*/
     public GameObject explosion_prefab;
 

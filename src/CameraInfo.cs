@@ -14,8 +14,4 @@ public class CameraInfo : MonoBehaviour
 	public DepthTextureMode currentDepthMode;
 	public RenderingPath currentRenderPath;
 	public int recognizedPostFxCount;
-	
-	public virtual void Main()
-	{
-	}
 }

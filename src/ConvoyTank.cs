@@ -129,7 +129,5 @@ public class ConvoyTank : MonoBehaviour {
     public virtual void DestroyGameObject() {
         Destroy(this.gameObject);
     }
-
-	public virtual void Main () {}
 	
 }

@@ -86,6 +86,4 @@ public class DestroyObjects_Script : MonoBehaviour {
 	public virtual void DestroyObject () {
 		Destroy(this.gameObject);
 	}
-	
-	public virtual void Main () {}
 }

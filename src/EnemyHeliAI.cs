@@ -115,6 +115,4 @@ public class EnemyHeliAI : MonoBehaviour {
 	public virtual void DestroyGameObject() {
 		Destroy(this.gameObject);
 	}
-	
-	public virtual void Main () {}
 }

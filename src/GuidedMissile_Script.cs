@@ -78,6 +78,4 @@ public class GuidedMissile_Script : MonoBehaviour {
     public virtual void DestroyObject () {
         Destroy(this.gameObject);
     }
-
-    public virtual void Main () {}
 }

@@ -388,11 +388,6 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 	}
 
 
-	public virtual void  Main ()
-	{
-
-	}
-
 
 
 }

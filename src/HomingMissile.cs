@@ -66,9 +66,4 @@ public class HomingMissile : MonoBehaviour
 
 				}
 	}
-
-	public virtual void  Main ()
-	{
-		
-	}
 }

@@ -69,9 +69,4 @@ public class HomingMissile_Script : MonoBehaviour
 	}
 	public virtual void DestroyObject(){		Destroy (this.gameObject);
 	}
-
-	public virtual void  Main ()
-	{
-		
-	}
 }

@@ -24,9 +24,4 @@ public class MissileHit : MonoBehaviour
 	public virtual void OnCollisionEnter (Collision collision)
 	{
 	}
-
-	public virtual void  Main ()
-	{
-		
-	}
 }

@@ -92,6 +92,4 @@ public class MissilePrefab_Script : MonoBehaviour {
     public virtual void DestroyObject () {
         Destroy(this.gameObject);
     }
-
-    public virtual void Main () {}
 }

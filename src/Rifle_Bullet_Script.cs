@@ -44,11 +44,6 @@ public class Rifle_Bullet_Script : MonoBehaviour
 	}
 
 	
-	public virtual void  Main ()
-	{
-		
-	}
-	
 	
 	
 }

@@ -105,11 +105,6 @@ public class RocketProjectile : MonoBehaviour
 		Destroy(this);
 	}
 	
-	public virtual void  Main ()
-	{
-		
-	}
-	
 	
 	
 }

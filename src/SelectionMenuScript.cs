@@ -178,8 +178,4 @@ public class SelectionMenuScript : MonoBehaviour
 			GUI.DrawTexture(new Rect((x + 0.063f) * menuRect.width,(y + 0.05f) * menuRect.height,menuRect.width * 0.08f,menuRect.width * 0.08f),LockTex);
 		}
 	}
-	
-	public virtual void Main()
-	{
-	}
 }

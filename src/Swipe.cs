@@ -1,5 +1,5 @@
 /*
- * Component whose Main method is empty; it adds no behaviour.
+ * A component that adds no behaviour.
  */
 using System;
 using UnityEngine;
@@ -7,7 +7,4 @@ using UnityEngine;
 [Serializable]
 public class Swipe : MonoBehaviour
 {
-	public virtual void Main()
-	{
-	}
 }

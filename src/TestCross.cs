@@ -46,8 +46,4 @@ public class TestCross : MonoBehaviour
 		// at Start: on 1000x500 it is 50 px at (475, 125).
 		GUI.DrawTexture(new Rect(Screen.width * 0.5f - Screen.width * 0.05f * 0.5f,-ScreenHeight * 0.2f + Screen.height * 0.5f - Screen.width * 0.05f * 0.5f,Screen.width * 0.05f,Screen.width * 0.05f),texture2D);
 	}
-
-	public virtual void Main()
-	{
-	}
 }
