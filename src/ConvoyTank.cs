@@ -32,10 +32,9 @@ public class ConvoyTank : MonoBehaviour {
 		
     	Target = Pos1.transform;
         StopMovement = false;
-        int a = -2;
         // Only the z of the center of mass is set, to -2; x and y keep the values Unity computed.
         Vector3 com = this.GetComponent<Rigidbody>().centerOfMass;
-        com.z = a;
+        com.z = -2;
         this.GetComponent<Rigidbody>().centerOfMass = com;
 
         HelicopterWeaponScript = (Helicopter_Weapon_Script)GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");

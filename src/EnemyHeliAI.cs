@@ -33,10 +33,8 @@ public class EnemyHeliAI : MonoBehaviour {
 
         Target = Pos1.transform;
 
-        int a = -2;
-
         Vector3 com = this.GetComponent<Rigidbody>().centerOfMass;
-        com.z = a;
+        com.z = -2;
         // Only the z of the center of mass is set, to -2; x and y keep the values Unity computed.
         this.GetComponent<Rigidbody>().centerOfMass = com;
   		HelicopterWeaponScript = (Helicopter_Weapon_Script)GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");

@@ -34,7 +34,7 @@ public class GuidedMissile_Script : MonoBehaviour {
     }
 
     public virtual void Start () {
-        homingMissile = ((Component) transform).GetComponent<Rigidbody>();
+        homingMissile = GetComponent<Rigidbody>();
         targetTag = "Player";
         StartCoroutine(Fire()) ;
         // With this 2-second lifetime, a fuseDelay of 2 or more leaves the missile without a

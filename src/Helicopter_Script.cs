@@ -78,7 +78,6 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
     
     public virtual void FixedUpdate()
     {
-        bool active = true;
         HorizontalInput = mov.hor;
         VerticalInput = mov.ver;
         
@@ -252,7 +251,7 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
         UnityEngine.Vector3 direction = new UnityEngine.Vector3
             (Vertical_Input * this.forward_Rotor_Torque_Multiplier * this.VerticalTorqueMultiplier, 1f, this.MouseInputHorizontal * (this.sideways_Rotor_Torque_Multiplier * 0));
 
-        if (main_Rotor_Active == active)
+        if (main_Rotor_Active)
         {
             torque_vector += (direction * max_Rotor_Force * rotor_Velocity);
             UnityEngine.RaycastHit hit = new UnityEngine.RaycastHit();
@@ -275,7 +274,7 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
             }
         }
 
-        if (tail_Rotor_Active == active)
+        if (tail_Rotor_Active)
         {
             torque_vector -= (UnityEngine.Vector3.up * this.max_tail_Rotor_Force * this.tail_Rotor_Velocity);
         }
@@ -290,17 +289,16 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        bool active = true;
         
         MouseInputHorizontal = mov.hor*UnityEngine.Time.deltaTime*6; 
         
         //---rotor games objects---
 
-        if (main_Rotor_Active == active)
+        if (main_Rotor_Active)
         {
             this.main_Rotor_GameObject.transform.rotation = this.mTransform.rotation * UnityEngine.Quaternion.Euler(0f, this.rotor_Rotation, 0f);
         }
-        if (tail_Rotor_Active == active)
+        if (tail_Rotor_Active)
         {
             this.tail_Rotor_GameObject.transform.rotation = this.mTransform.rotation * UnityEngine.Quaternion.Euler(this.tail_Rotor_Rotation, 0f, 0f);
         }

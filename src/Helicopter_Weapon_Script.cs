@@ -214,9 +214,8 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 					// Both branches pick i+1, so selectedIndex ends as the last index whenever the
 					// loop runs.
 					selectedIndex=i+1;
-					GameObject tmp = target2;
 					TargetObjects [i+1] = target1;
-					TargetObjects [i] = tmp;
+					TargetObjects [i] = target2;
 
 				} else {
 				selectedIndex=i+1;
@@ -296,8 +295,8 @@ public class Helicopter_Weapon_Script : MonoBehaviour
 			// prefab's forward must match that turn.
 			Quaternion BulletRotation = mTransform.rotation*Quaternion.Euler(0,90,0);
 
-		((Component)RightWeapon).GetComponent<AudioSource>().Play();
-		((Component)LeftWeapon).GetComponent<AudioSource>().Play();
+		RightWeapon.GetComponent<AudioSource>().Play();
+		LeftWeapon.GetComponent<AudioSource>().Play();
 
 
 			Instantiate(RocketPrefab, RightWeapon.position,BulletRotation);

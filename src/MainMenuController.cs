@@ -257,10 +257,9 @@ public void ArrowControlFun()
 	
 // Update is called once per frame
 public void Update () {
-bool bol = true;
 // While the quit panel is open, the store and control panels are forced off every frame so they
 // cannot cover it.
-if(quit == bol)
+if(quit)
 {
 storeobjects.SetActive(false);
 ControlSettingMenu.SetActive(false);

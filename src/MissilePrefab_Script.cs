@@ -34,7 +34,7 @@ public class MissilePrefab_Script : MonoBehaviour {
 
     // Use this for initialization
     public virtual void Start () {
-        homingMissile = ((Component) transform).GetComponent<Rigidbody>();
+        homingMissile = GetComponent<Rigidbody>();
         targetTag = "Player";
         StartCoroutine(Fire()) ;
         Invoke ("DestroyObject", 10);

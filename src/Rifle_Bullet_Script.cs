@@ -18,8 +18,7 @@ public class Rifle_Bullet_Script : MonoBehaviour
 		
 		// Scaling the position by 0.98 to 1.03 before subtracting gives a random aim error toward
 		// the player.
-		Quaternion rot= Quaternion.LookRotation(Destination-transform.position*Random.Range(0.98f,1.03f),Vector3.up);
-		transform.rotation = rot;
+		transform.rotation = Quaternion.LookRotation(Destination-transform.position*Random.Range(0.98f,1.03f),Vector3.up);
         GetComponent<Rigidbody>().AddRelativeForce(Vector3.forward * 5000);
         Invoke("DestroyObject", 1);
 

@@ -37,7 +37,7 @@ public class RocketProjectile : MonoBehaviour
 		Vector3 toTarget=target-origin;
 		
 		Vector3 toTargetXZ=toTarget;
-		toTargetXZ.y=(float)0;
+		toTargetXZ.y=0;
 		
 		float y=toTarget.y;
 		float xz=toTargetXZ.magnitude;
