@@ -75,7 +75,7 @@ public class GamePlayGUI : MonoBehaviour
 	
 	private bool complete = true;
 	private bool failed = true;
-	private bool failed12 = true;
+	private bool explodeOnNoHealth = true;
 	
 	public GameObject pausemenuepannel;
 	public GameObject missioncomplete;
@@ -105,7 +105,7 @@ public class GamePlayGUI : MonoBehaviour
 	public GameObject description;
 	public Helicopter_Script script;
 
-	private bool bull = true;
+	private bool explodeOnObstacle = true;
 
 	/// <summary>
 	/// Static, so it outlives a scene load. Start resets it to PLAY so a restart does not reopen
@@ -117,7 +117,7 @@ public class GamePlayGUI : MonoBehaviour
 	{
 		// Reset the one-shot guards so the crash, failure and completion handling can fire again
 		// in a reloaded scene.
-		bull = true;
+		explodeOnObstacle = true;
 		failed = true;
 		complete = true;
 		
@@ -276,13 +276,13 @@ public class GamePlayGUI : MonoBehaviour
 		{
 			// The explosion and hiding run once. The Invoke below is queued again on every OnGUI
 			// call while health stays at or below 0.
-			if(failed12){
+			if(explodeOnNoHealth){
 				Instantiate(ExplosionPrefab, mTransform.position,mTransform.rotation);
 				
 				gunshipheli.SetActive(false);
 				gunshipheli2.SetActive(false);
 			
-				failed12 = false;
+				explodeOnNoHealth = false;
 			}
 			
 			Invoke("gameov",3);
@@ -290,9 +290,9 @@ public class GamePlayGUI : MonoBehaviour
 
 		// Snapshot the static state so this pass handles a single branch, even if a button changes
 		// the state mid-pass.
-		GameStates _gGameState = gameState;
+		GameStates state = gameState;
 
-		if(_gGameState == GameStates.PLAY)
+		if(state == GameStates.PLAY)
 		{
 			GetComponent<AudioSource>().mute = false;
 			// Re-asserted every PLAY pass, which undoes any timeScale change made elsewhere during
@@ -300,7 +300,7 @@ public class GamePlayGUI : MonoBehaviour
 			Time.timeScale = 1;
 			GamePlayButtons();
 		}
-		else if(_gGameState == GameStates.PAUSED)
+		else if(state == GameStates.PAUSED)
 		{
 			GetComponent<AudioSource>().mute = true;
 			varGameObject.GetComponent<Radar>().enabled = false;
@@ -308,7 +308,7 @@ public class GamePlayGUI : MonoBehaviour
 			allobject.SetActive(false);
 			pausemenuepannel.SetActive(true);
 		}
-		else if(_gGameState == GameStates.FAILED)
+		else if(state == GameStates.FAILED)
 		{
 			GetComponent<AudioSource>().mute = true;
 			varGameObject.GetComponent<Radar>().enabled = false;
@@ -316,7 +316,7 @@ public class GamePlayGUI : MonoBehaviour
 			allobject.SetActive(false);
 			FailedDialog();
 		}
-		else if(_gGameState == GameStates.COMPLETED)
+		else if(state == GameStates.COMPLETED)
 		{
 			GetComponent<AudioSource>().mute = true;
 			varGameObject.GetComponent<Radar>().enabled = false;
@@ -463,12 +463,12 @@ public class GamePlayGUI : MonoBehaviour
 	}
 
 	/// <summary>
-	/// The bull flag makes a hit tagged Bul fatal only once. Movement is disabled and the failure
-	/// state follows 3 s later.
+	/// The explodeOnObstacle flag makes a hit tagged Bul fatal only once. Movement is disabled and
+	/// the failure state follows 3 s later.
 	/// </summary>
 	public void OnCollisionEnter(Collision collision)
 	{
-		if (collision.gameObject.tag.Equals("Bul") && bull)
+		if (collision.gameObject.tag.Equals("Bul") && explodeOnObstacle)
 		{
 			HelicopterWeaponScript.RightWeapon.GetComponent<AudioSource>().Play () ;
 			HelicopterWeaponScript.LeftWeapon.GetComponent<AudioSource>().Play () ;
@@ -480,7 +480,7 @@ public class GamePlayGUI : MonoBehaviour
 			script.enabled=false;
 			Invoke("gameover",3);
 			Debug.Log("clash with bul");
-			bull=false;
+			explodeOnObstacle=false;
 			
 		}
 		

@@ -307,10 +307,10 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
         
         // Rotor velocity needed to hold the body against gravity, as a fraction of
         // max_Rotor_Force; with mass 1000 and gravity 9.81 it gives about 0.44.
-        float distance = (GetComponent<UnityEngine.Rigidbody>().mass * UnityEngine.Mathf.Abs(UnityEngine.Physics.gravity.y)) / this.max_Rotor_Force;
+        float hoverRotorVelocity = (GetComponent<UnityEngine.Rigidbody>().mass * UnityEngine.Mathf.Abs(UnityEngine.Physics.gravity.y)) / this.max_Rotor_Force;
         // Tail force that cancels the main rotor's torque; at rotor_Velocity 0.5 it gives
         // 22241.107*0.5/15000, about 0.74.
-        float f2 = (this.max_Rotor_Force * this.rotor_Velocity) / this.max_tail_Rotor_Force;
+        float antiTorqueVelocity = (this.max_Rotor_Force * this.rotor_Velocity) / this.max_tail_Rotor_Force;
 
         if (UnityEngine.Input.GetAxis("Vertical2") != 0)
         {
@@ -318,7 +318,7 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
         }
         else
         {
-            this.rotor_Velocity = UnityEngine.Mathf.Lerp(this.rotor_Velocity, distance, UnityEngine.Time.deltaTime*UnityEngine.Time.deltaTime*5);
+            this.rotor_Velocity = UnityEngine.Mathf.Lerp(this.rotor_Velocity, hoverRotorVelocity, UnityEngine.Time.deltaTime*UnityEngine.Time.deltaTime*5);
         }
         
         // This assignment runs after the Vertical2 adjustment and the hover lerp, so
@@ -326,7 +326,7 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
         rotor_Velocity = 0.5f;
         // Horizontal input subtracts from the counter torque so the body yaws;
         // HorizontalTorqueMultiplier is 7.5 after Start.
-        this.tail_Rotor_Velocity = (f2 - MouseInputHorizontal*this.HorizontalTorqueMultiplier);
+        this.tail_Rotor_Velocity = (antiTorqueVelocity - MouseInputHorizontal*this.HorizontalTorqueMultiplier);
         
         if (this.rotor_Velocity > 1)
         {
@@ -346,35 +346,35 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
 		}
 		foreach (UnityEngine.Touch touch in UnityEngine.Input.touches)
 		{
-			TouchTracker tracker2 = (TouchTracker) this.trackerLookup[touch.fingerId];
-			if (tracker2 != null)
+			TouchTracker tracker = (TouchTracker) this.trackerLookup[touch.fingerId];
+			if (tracker != null)
 			{
-				tracker2.Update(touch);
+				tracker.Update(touch);
 			}
 			else
 			{
-				tracker2 = this.BeginTracking(touch);
+				tracker = this.BeginTracking(touch);
 			}
 			// A finger that begins and ends in the same frame is still tracked and ended here, so
 			// it never stays in the lookup.
 			if (touch.phase == UnityEngine.TouchPhase.Ended)
 			{
-				this.EndTracking(tracker2);
+				this.EndTracking(tracker);
 			}
 		}
 		// Stale trackers are collected into a separate list first because EndTracking removes from
 		// trackers, and removing while iterating an ArrayList throws.
-		System.Collections.ArrayList arrayList = new System.Collections.ArrayList();
-		foreach (TouchTracker tracker3 in this.trackers)
+		System.Collections.ArrayList staleTrackers = new System.Collections.ArrayList();
+		foreach (TouchTracker tracker in this.trackers)
 		{
-			if (!tracker3.isDirty)
+			if (!tracker.isDirty)
 			{
-				arrayList.Add(tracker3);
+				staleTrackers.Add(tracker);
 			}
 		}
-		foreach (TouchTracker tracker4 in arrayList)
+		foreach (TouchTracker tracker in staleTrackers)
 		{
-			this.EndTracking(tracker4);
+			this.EndTracking(tracker);
 		}
 
 

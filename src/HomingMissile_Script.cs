@@ -54,8 +54,8 @@ public class HomingMissile_Script : MonoBehaviour
 			// not only targets.
 			if (collision.gameObject.tag == targetTag || !collision.gameObject.tag.Equals("Terrain")) {
 
-			SmoothFollow SA=(SmoothFollow)GameObject.Find("main_Camera").GetComponent("SmoothFollow");
-			SA.Shake(0.08f);
+			SmoothFollow cameraFollow=(SmoothFollow)GameObject.Find("main_Camera").GetComponent("SmoothFollow");
+			cameraFollow.Shake(0.08f);
 				AudioSource.PlayClipAtPoint(clip, collision.transform.position);
 				Instantiate (explosion_Prefab, collision.collider.transform.position, transform.rotation);
 			smokePrefab.emissionRate=0;

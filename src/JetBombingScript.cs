@@ -48,8 +48,8 @@ public class JetBombingScript : MonoBehaviour {
 		else if (Vector3.Distance(mTransform.position, EndPos.position) < 1)
 			DestroyGameObject();
 
-		Quaternion s = Quaternion.LookRotation (Destination - mTransform.position, Vector3.up);		
-		mTransform.rotation = Quaternion.Slerp(mTransform.rotation, s, Time.deltaTime * 1.5f);
+		Quaternion targetRotation = Quaternion.LookRotation (Destination - mTransform.position, Vector3.up);		
+		mTransform.rotation = Quaternion.Slerp(mTransform.rotation, targetRotation, Time.deltaTime * 1.5f);
 
 		mTransform.position = Vector3.MoveTowards(mTransform.position, Destination, Time.deltaTime * 150.5f);
 		

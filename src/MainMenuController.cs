@@ -272,7 +272,7 @@ RotationControlSettingFun();
      // depends on frame rate; rotAngle is advanced but not read here.
      transform.RotateAround(GunshipHelicopter.transform.position, Vector3.up, 0.1f);
 	// finding current light animation type
-	string zzz=Redlight1.GetComponent<Renderer>().material.shader.name;
+	string shaderName=Redlight1.GetComponent<Renderer>().material.shader.name;
 	Timer = Timer + Time.deltaTime;
 	// With Timer_Delay 1.0 the lights toggle roughly once per second.
 	if (Timer < Timer_Delay)
@@ -282,7 +282,7 @@ RotationControlSettingFun();
 				  	// time for changing material
 				  	Timer = 0;
 				  	// Swaps to the other shader each time, so the lights blink.
-				  	if (zzz.Equals("Mobile/Particles/VertexLit Blended")==false)
+				  	if (shaderName.Equals("Mobile/Particles/VertexLit Blended")==false)
 				  	{
 				  		Redlight1.GetComponent<Renderer>().material.shader=shaderParticles;
 				  		Redlight2.GetComponent<Renderer>().material.shader=shaderParticles;
@@ -350,28 +350,28 @@ GUI.DrawTexture(new Rect(w*0.74f,h*0.04f,w*0.07f,w*0.07f),RocketsTex);
 			GUI.DrawTexture(new Rect(w*0.76f,h*0.34f,w*0.07f,w*0.07f),BigMissileTex);
 		}
 		// draw details
-		Rect ddd=new Rect(w*0.5f-w*0.325f,h-w*0.35f,w*0.6f,w*0.3f);	
-		GUI.BeginGroup(ddd);
-		GUI.DrawTexture(new Rect(0,0,ddd.width,ddd.height),DetailsBgTex);
+		Rect detailsRect=new Rect(w*0.5f-w*0.325f,h-w*0.35f,w*0.6f,w*0.3f);	
+		GUI.BeginGroup(detailsRect);
+		GUI.DrawTexture(new Rect(0,0,detailsRect.width,detailsRect.height),DetailsBgTex);
 		// TextGUIStyle is shared, so colour and size are set before every label.
 		TextGUIStyle.normal.textColor=Color.white;
 		TextGUIStyle.fontSize=AppLevelData.GetFontSize(33);
 		// Details column
-		GUI.Label(new Rect(ddd.width*0.08f,ddd.height*0.4f,ddd.width,ddd.height),"Top Speed: \nRange: \nWeight: \nLength: \nWingspan: \nEngine: \nFirst Flight:",TextGUIStyle);
+		GUI.Label(new Rect(detailsRect.width*0.08f,detailsRect.height*0.4f,detailsRect.width,detailsRect.height),"Top Speed: \nRange: \nWeight: \nLength: \nWingspan: \nEngine: \nFirst Flight:",TextGUIStyle);
 		TextGUIStyle.normal.textColor=Color.white;
-		GUI.Label(new Rect(ddd.width*0.25f,ddd.height*0.4f,ddd.width,ddd.height),DetailsStr,TextGUIStyle);
+		GUI.Label(new Rect(detailsRect.width*0.25f,detailsRect.height*0.4f,detailsRect.width,detailsRect.height),DetailsStr,TextGUIStyle);
 		// Title
 		TextGUIStyle.normal.textColor=Color.red;
 		TextGUIStyle.fontSize=AppLevelData.GetFontSize(15);
-		GUI.Label(new Rect(ddd.width*0.1f,ddd.height*0.1f,ddd.width,ddd.height),TitleStr,TextGUIStyle);
+		GUI.Label(new Rect(detailsRect.width*0.1f,detailsRect.height*0.1f,detailsRect.width,detailsRect.height),TitleStr,TextGUIStyle);
 		// Locked
 		TextGUIStyle.normal.textColor=Color.red;
 		TextGUIStyle.fontSize=AppLevelData.GetFontSize(15);
-		GUI.Label(new Rect(ddd.width*0.63f,ddd.height*0.1f,ddd.width,ddd.height),LockedStr,TextGUIStyle);
+		GUI.Label(new Rect(detailsRect.width*0.63f,detailsRect.height*0.1f,detailsRect.width,detailsRect.height),LockedStr,TextGUIStyle);
 		// description
 		TextGUIStyle.normal.textColor=Color.white;
 		TextGUIStyle.fontSize=AppLevelData.GetFontSize(33);
-		GUI.Label(new Rect(ddd.width*0.49f,ddd.height*0.4f,ddd.width*0.5f,ddd.height),DescStr,TextGUIStyle);
+		GUI.Label(new Rect(detailsRect.width*0.49f,detailsRect.height*0.4f,detailsRect.width*0.5f,detailsRect.height),DescStr,TextGUIStyle);
 		GUI.EndGroup();
 		if (GUI.Button(new Rect(w*0.04f+w*0.00f,h*0.35f,w*0.05f,w*0.1f),"",PrevGUIStyle))
 		{

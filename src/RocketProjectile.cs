@@ -14,8 +14,8 @@ public class RocketProjectile : MonoBehaviour
     // Use this for initialization
     public virtual void  Start ()
 	{
-        Helicopter_Weapon_Script HWS=(Helicopter_Weapon_Script)GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");
-        targetPos = HWS.CrossHairTargetPos ;
+        Helicopter_Weapon_Script HelicopterWeaponScript=(Helicopter_Weapon_Script)GameObject.FindGameObjectWithTag("Player").GetComponent("Helicopter_Weapon_Script");
+        targetPos = HelicopterWeaponScript.CrossHairTargetPos ;
         float targetDistance=Vector3.Distance(targetPos,transform.position);
         // Short shots under 300 units get a 0.4 s flight time instead of 1 s, so they arrive
         // sooner and fly flatter.
@@ -78,20 +78,20 @@ public class RocketProjectile : MonoBehaviour
 			float power = 10000.0F;
 			
 			Vector3 explosionPos = contact.point;
-			Collider[] hit = Physics.OverlapSphere(explosionPos, radius);
-			foreach (Collider hits in hit) {
-				if (hits&&hits.GetComponent<Rigidbody>()) {
+			Collider[] colliders = Physics.OverlapSphere(explosionPos, radius);
+			foreach (Collider hit in colliders) {
+				if (hit&&hit.GetComponent<Rigidbody>()) {
 
 
 					// Soldiers found by these exact object names are marked Destroyed before their
 					// constraints are lifted and they are knocked over by the blast.
-					if(hits.name.Equals("Marine_Troop_rifle")||hits.name.Equals("Marine_Troop_RocketGun")) {
-						SoldiersScript soldier= (hits.gameObject.GetComponent("SoldiersScript") as SoldiersScript);
+					if(hit.name.Equals("Marine_Troop_rifle")||hit.name.Equals("Marine_Troop_RocketGun")) {
+						SoldiersScript soldier= (hit.gameObject.GetComponent("SoldiersScript") as SoldiersScript);
 						soldier.Destroyed = true;
 
 					}
-					hits.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
-					hits.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0F);
+					hit.GetComponent<Rigidbody>().constraints = RigidbodyConstraints.None;
+					hit.GetComponent<Rigidbody>().AddExplosionForce(power, explosionPos, radius, 3.0F);
 				}
 			}
 			// One blast a collision, however many contact points it reports.

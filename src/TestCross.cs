@@ -39,11 +39,11 @@ public class TestCross : MonoBehaviour
 
 	public virtual void OnGUI()
 	{
-		Texture2D texture2D = crosshair;
+		Texture2D texture = crosshair;
 		if (isEnemy)
-			texture2D = redCrosshair;
+			texture = redCrosshair;
 		// A square 5% of screen width, centred horizontally and raised by 20% of the height cached
 		// at Start: on 1000x500 it is 50 px at (475, 125).
-		GUI.DrawTexture(new Rect(Screen.width * 0.5f - Screen.width * 0.05f * 0.5f,-ScreenHeight * 0.2f + Screen.height * 0.5f - Screen.width * 0.05f * 0.5f,Screen.width * 0.05f,Screen.width * 0.05f),texture2D);
+		GUI.DrawTexture(new Rect(Screen.width * 0.5f - Screen.width * 0.05f * 0.5f,-ScreenHeight * 0.2f + Screen.height * 0.5f - Screen.width * 0.05f * 0.5f,Screen.width * 0.05f,Screen.width * 0.05f),texture);
 	}
 }
