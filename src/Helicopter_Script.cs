@@ -289,7 +289,6 @@ public class Helicopter_Script : UnityEngine.MonoBehaviour
 
     public virtual void Update()
     {
-        
         MouseInputHorizontal = mov.hor*UnityEngine.Time.deltaTime*6; 
         
         //---rotor games objects---
